@@ -1,0 +1,9 @@
+/// <summary>
+/// Has no members.
+/// </summary>
+public  class ErrorBean
+{
+    public ErrorBean()
+    {
+    }
+}
