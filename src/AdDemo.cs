@@ -34,7 +34,7 @@ public class AdDemo : MonoBehaviour
 
     }
 
-    public sealed class RewardAdListener : ELTENORRewardVideoListener
+    public sealed class RewardAdListener : ZXADRewardVideoListener
     {
         private AdDemo demo;
         public RewardAdListener(AdDemo demo)
@@ -155,7 +155,7 @@ public class AdDemo : MonoBehaviour
         AdManager.Instance.PlayCacheFSVideoAd(FullVideo, "test",new FullScreenAdListener(this));
     }
 
-    private sealed class SplshAdListener : ELTENORSplashListener
+    private sealed class SplshAdListener : ZXADSplashListener
     {
         private AdDemo demo;
         public SplshAdListener(AdDemo demo)
@@ -179,7 +179,7 @@ public class AdDemo : MonoBehaviour
         }
     }
 
-    private sealed class FullScreenAdListener : ELTENORFullScreenVideoListener
+    private sealed class FullScreenAdListener : ZXADFullScreenVideoListener
     {
         private AdDemo demo;
         public FullScreenAdListener(AdDemo demo)

@@ -47,8 +47,8 @@ public class EventUtils
         reportBean.Add("code_id", entity.codeId);
         reportBean.Add("reqId", entity.reqId);
         reportBean.Add("slot", entity.actionName);
-        reportBean.Add("errorMsg", code);
-        reportBean.Add("errorCode", msg);
+        reportBean.Add("errorMsg", msg);
+        reportBean.Add("errorCode", code);
         
         HttpTool.Instance._PostEvent(JsonMapper.ToJson(reportBean));
         if (entity.pullfail_tracking != null && entity.pullfail_tracking.Count > 0)

@@ -33,7 +33,7 @@ public class GDTFullScreenAdUtil
         iad.LoadFullScreenAd();
     }
 
-    public void PlayCacheFullScreeVideoAd(AdEntity entity, ELTENORFullScreenVideoListener listener, Action<bool> callback)
+    public void PlayCacheFullScreeVideoAd(AdEntity entity, ZXADFullScreenVideoListener listener, Action<bool> callback)
     {
         // The key must be built the same way as in OnAdLoaded, or the ad is never found; e.g.
         // group "a" and id "1" give "a1".
@@ -101,7 +101,7 @@ public class GDTFullScreenAdUtil
         AdEntity entity;
         private GDTFullScreenAdUtil example;
         private UnifiedInterstitialAd ad;
-        private ELTENORFullScreenVideoListener listener;
+        private ZXADFullScreenVideoListener listener;
         private Action<bool> callback;
         private bool isSkipAd;
         public UnifiedInterstitialAdListener(AdEntity entity, GDTFullScreenAdUtil example, UnifiedInterstitialAd ad, Action<bool> callback)
@@ -111,7 +111,7 @@ public class GDTFullScreenAdUtil
             this.ad = ad;
             this.callback = callback;
         }
-        public UnifiedInterstitialAdListener(AdEntity entity,ELTENORFullScreenVideoListener listener, Action<bool> callback)
+        public UnifiedInterstitialAdListener(AdEntity entity,ZXADFullScreenVideoListener listener, Action<bool> callback)
         {
             // The play path assumes a skip until OnVideoCompleted clears it, so a close before the
             // end reports onAdSkip.

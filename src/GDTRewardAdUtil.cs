@@ -34,7 +34,7 @@ public class GDTRewardAdUtil
         rewardVideoAD.LoadAd();
     }
 
-    public void playCacheRewardAd(AdEntity entity, ELTENORRewardVideoListener listener, Action<bool> callback)
+    public void playCacheRewardAd(AdEntity entity, ZXADRewardVideoListener listener, Action<bool> callback)
     {
         // Key must match the one in OnVideoCached; e.g. group "g" and id "7" give "g7".
         RewardVideoAd rewardVideoAD = GetRewardVideoAd(entity.codeGroup + entity.codeId);
@@ -100,7 +100,7 @@ public class GDTRewardAdUtil
         AdEntity entity;
         private RewardVideoAd rewardVideo;
         private Action<bool> callback;
-        private ELTENORRewardVideoListener listener;
+        private ZXADRewardVideoListener listener;
         public RewardVideoAdListener(GDTRewardAdUtil gdtAdUtils, AdEntity entity, RewardVideoAd reward, Action<bool> callback, bool isLoad)
         {
             this.isLoad = isLoad;
@@ -109,7 +109,7 @@ public class GDTRewardAdUtil
             this.rewardVideo = reward;
             this.callback = callback;
         }
-        public RewardVideoAdListener(ELTENORRewardVideoListener listener, AdEntity entity, Action<bool> callback, bool isLoad)
+        public RewardVideoAdListener(ZXADRewardVideoListener listener, AdEntity entity, Action<bool> callback, bool isLoad)
         {
             this.isLoad = isLoad;
             this.entity = entity;

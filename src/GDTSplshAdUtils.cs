@@ -28,7 +28,7 @@ public class GDTSplshAdUtils
         }
     }
 
-    public void LoadSplshAd(AdEntity entity, ELTENORSplashListener listener, Action<bool> callback)
+    public void LoadSplshAd(AdEntity entity, ZXADSplashListener listener, Action<bool> callback)
     {
           gdtSplshad = new SplashAd(entity.codeId); //必须
             //拉取开屏广告，成功后调用ShowAd进行展示。必须设置
@@ -48,10 +48,10 @@ public class GDTSplshAdUtils
     private sealed class SplshAdListener : ISplashAdListener
     {
         AdEntity entity;
-        private ELTENORSplashListener listener;
+        private ZXADSplashListener listener;
         private GDTSplshAdUtils gdtAdUtils;
         private Action<bool> callback;
-        public SplshAdListener(AdEntity entity, GDTSplshAdUtils gdtAdUtils, ELTENORSplashListener listener, Action<bool> callback)
+        public SplshAdListener(AdEntity entity, GDTSplshAdUtils gdtAdUtils, ZXADSplashListener listener, Action<bool> callback)
         {
             this.entity = entity;
             this.listener = listener;

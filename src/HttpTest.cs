@@ -105,12 +105,10 @@ public class HttpTest : MonoBehaviour
     /// </summary>
     public void OnClickTestSign()
     {
-        // The decrypt call sits outside the try, so an exception from it is not caught by the
-        // handler below.
-        String data = EncryptHelper.EncryptHelper.DeCode(LitJson.JsonMapper.ToObject<Response<TestBean>>(json).enc,
-            "KEY_PLACEHOLDER_", "IV_PLACEHOLDER__");
         try
         {
+            String data = EncryptHelper.EncryptHelper.DeCode(LitJson.JsonMapper.ToObject<Response<TestBean>>(json).enc,
+                "KEY_PLACEHOLDER_", "IV_PLACEHOLDER__");
             Debug.unityLogger.Log("DecryptInterceptor", "signResult: " + data);
             if (!"OK".Equals(data))
             {

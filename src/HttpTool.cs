@@ -249,9 +249,9 @@ public class HttpTool : MonoBehaviour
                     //是否包含加密
                     if (result.security != null && result.security.Equals("SECURITY"))
                     {
-                        EncryptHelper.EncryptHelper.DeCode(result.enc, "DEC_KEY_16_CHARS",
+                        String decoded = EncryptHelper.EncryptHelper.DeCode(result.enc, "DEC_KEY_16_CHARS",
                             "DEC_IV_16_CHARS!");
-                        Response<T> newResult = JsonMapper.ToObject<Response<T>>(json);
+                        Response<T> newResult = JsonMapper.ToObject<Response<T>>(decoded);
                         success(newResult.result.data);
                     }
                     else

@@ -20,7 +20,7 @@ public class WelfarePresenter : WelfareContract.Presenter
     {
 
         // On failure the view is not called, and only the code and message are logged.
-        HttpTool.Instance._Get<WelfareTaskBean>("app/v1/game/fkqcw/task/welfare task_info", null, (bean) =>
+        HttpTool.Instance._Get<WelfareTaskBean>("app/v1/game/fkqcw/task/welfare_task_info", null, (bean) =>
         {
             mView.WelfareTaskListInfo(bean);
         }, (Code, errMsg) =>

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using SecondTools;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 #pragma warning disable CS0618
 
 namespace Game

@@ -2,7 +2,6 @@ using DG.Tweening;
 using ToastPlugin;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Game
 {

@@ -1,0 +1,13 @@
+// Stands in for the Java class com.unity.adcommon.unity.CpuUtils: this machine's architecture.
+using System.Runtime.InteropServices;
+
+namespace com.unity.adcommon.unity
+{
+    public class CpuUtils
+    {
+        public static string getArchType()
+        {
+            return RuntimeInformation.ProcessArchitecture.ToString();
+        }
+    }
+}
