@@ -9,19 +9,19 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+#pragma warning disable CS0660, CS0661 // == is Unity's null check; Equals stays reference equality
     public class Object
+#pragma warning restore CS0660, CS0661
     {
         internal bool destroyed;
 
         // As in Unity, a destroyed object compares equal to null.
-#pragma warning disable CS0660, CS0661
         public static bool operator ==(Object x, Object y)
         {
             return ReferenceEquals(x, y) || (IsNull(x) && IsNull(y));
         }
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
-#pragma warning restore CS0660, CS0661
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
