@@ -58,7 +58,7 @@ namespace GameServer
                 {
                     return; // stopped
                 }
-                _ = Task.Run(() => Serve(client));
+                _ = Task.Factory.StartNew(() => Serve(client), TaskCreationOptions.LongRunning);
             }
         }
 
