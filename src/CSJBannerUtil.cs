@@ -21,7 +21,6 @@ public class CSJBannerUtil
     /// </summary>
     private ExpressAd csjBannerAd;
 
-    private AdNative adNative;
 
     private CSJBannerUtil() { }
     public static CSJBannerUtil Instance
@@ -29,21 +28,6 @@ public class CSJBannerUtil
         get
         {
             return singleInstance;
-        }
-    }
-
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
         }
     }
 
@@ -65,7 +49,7 @@ public class CSJBannerUtil
             .SetAdCount(1)
             .Build();
         // Load events only; errors here count as pull failures.
-        AdNative.LoadExpressBannerAd(adSlot, new BannerListener(entity, callback));
+        SDK.CreateAdNative().LoadExpressBannerAd(adSlot, new BannerListener(entity, callback));
     }
 
     //展示banner缓存

@@ -17,7 +17,6 @@ public class CSJFeedUtil
     /// </summary>
     private static Queue<ExpressAd> feedAdCacheList = new Queue<ExpressAd>();
     private ExpressAd feedAd;
-    private AdNative adNative;
 
     private CSJFeedUtil() { }
     public static CSJFeedUtil Instance
@@ -25,21 +24,6 @@ public class CSJFeedUtil
         get
         {
             return singleInstance;
-        }
-    }
-
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
         }
     }
 
@@ -54,7 +38,7 @@ public class CSJFeedUtil
             //广告数加“1”
             .SetAdCount(1)
             .Build();
-        AdNative.LoadNativeExpressAd(adSlot, new FeedAdListener(entity, callback));
+        SDK.CreateAdNative().LoadNativeExpressAd(adSlot, new FeedAdListener(entity, callback));
     }
 
     //关闭缓存

@@ -12,28 +12,12 @@ public class CSJFullScreenUtil
 {
     private static readonly CSJFullScreenUtil singleInstance = new CSJFullScreenUtil();
     private Dictionary<string, Queue<FullScreenVideoAd>> mFSVideoCacheMap = new Dictionary<string, Queue<FullScreenVideoAd>>();
-    private AdNative adNative;
     private CSJFullScreenUtil() { }
     public static CSJFullScreenUtil Instance
     {
         get
         {
             return singleInstance;
-        }
-    }
-
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
         }
     }
 
@@ -45,7 +29,7 @@ public class CSJFullScreenUtil
             .SetCodeId(entity.codeId)
             .SetImageAcceptedSize(1080, 1920)
             .Build();
-        AdNative.LoadFullScreenVideoAd(adSlot, new FullScreenVideoAdListener(entity, this, callback));
+        SDK.CreateAdNative().LoadFullScreenVideoAd(adSlot, new FullScreenVideoAdListener(entity, this, callback));
     }
 
     public void PlayCacheFullScreeVideoAd(AdEntity entity, ZXADFullScreenVideoListener listener, Action<bool> callback)

@@ -15,28 +15,12 @@ public class CSJInterstitialUtil
     /// Shared by all slots; the entity used for show may differ from the one used to load.
     /// </summary>
     private static Queue<ExpressAd> interstitialAdCacheList = new Queue<ExpressAd>();
-    private AdNative adNative;
     private CSJInterstitialUtil() { }
     public static CSJInterstitialUtil Instance
     {
         get
         {
             return singleInstance;
-        }
-    }
-
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
         }
     }
 
@@ -50,7 +34,7 @@ public class CSJInterstitialUtil
             .SetAdCount(1)
             .Build();
         // Loading does not show the ad; it waits in the queue until PlayCacheInterstitialAd.
-        AdNative.LoadExpressInterstitialAd(adSlot, new InterstitialAdListener(entity, callback));
+        SDK.CreateAdNative().LoadExpressInterstitialAd(adSlot, new InterstitialAdListener(entity, callback));
     }
 
     public void PlayCacheInterstitialAd(AdEntity entity, Action<bool> callback)

@@ -13,7 +13,6 @@ public class CSJRewardUtil
 
     private Dictionary<string, Queue<RewardVideoAd>> mRewardCacheMap = new Dictionary<string, Queue<RewardVideoAd>>();
 
-    private AdNative adNative;
 
     private CSJRewardUtil() { }
     public static CSJRewardUtil Instance
@@ -24,28 +23,13 @@ public class CSJRewardUtil
         }
     }
 
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
-        }
-    }
-
     public void LoadCacheRewardAd(AdEntity entity, Action<bool> callback)
     {
         AdSlot adSlot = new AdSlot.Builder()
             .SetCodeId(entity.codeId)
             .SetImageAcceptedSize(1080, 1920)
             .Build();
-        AdNative.LoadRewardVideoAd(adSlot, new RewardVideoAdListener(this, entity, callback));
+        SDK.CreateAdNative().LoadRewardVideoAd(adSlot, new RewardVideoAdListener(this, entity, callback));
     }
 
     public void playCacheRewardAd(AdEntity entity, ZXADRewardVideoListener listener, Action<bool> callback)

@@ -10,7 +10,6 @@ public class CSJSplshADUtils
 {
     private static readonly CSJSplshADUtils singleInstance = new CSJSplshADUtils();
 
-    private AdNative adNative;
 
     private CSJSplshADUtils() { }
     public static CSJSplshADUtils Instance
@@ -21,21 +20,6 @@ public class CSJSplshADUtils
         }
     }
 
-    /// <summary>
-    /// Made on first use, after the SDK has been initialised.
-    /// </summary>
-    private AdNative AdNative
-    {
-        get
-        {
-            if (adNative == null)
-            {
-                adNative = SDK.CreateAdNative();
-            }
-            return adNative;
-        }
-    }
-
     public void LoadSplshAd(AdEntity entity, AndroidJavaObject activity, AndroidJavaObject splashAdManager, ZXADSplashListener listener, Action<bool> callback)
     {
         AdSlot adSlot = new AdSlot.Builder()
@@ -43,7 +27,7 @@ public class CSJSplshADUtils
             .SetImageAcceptedSize(1080, 1920)
             .Build();
         //拉取开屏广告，成功后交给splashAdManager展示；超时3000毫秒
-        AdNative.LoadSplashAd(adSlot, new SplashAdListener(entity, activity, splashAdManager, listener, callback), 3000);
+        SDK.CreateAdNative().LoadSplashAd(adSlot, new SplashAdListener(entity, activity, splashAdManager, listener, callback), 3000);
     }
 
 

@@ -13,7 +13,6 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal Ease ease;
     }
 
     public sealed class Tweener : Tween
@@ -43,7 +42,6 @@ namespace DG.Tweening
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease;
             return t;
         }
     }

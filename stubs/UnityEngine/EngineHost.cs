@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly List<KeyValuePair<int, AsyncOperation>> sceneLoads = new List<KeyValuePair<int, AsyncOperation>>();
         static readonly List<Action> scheduled = new List<Action>();
-        static readonly List<KeyValuePair<double, Action>> timed = new List<KeyValuePair<double, Action>>();
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static long frames;
@@ -48,7 +47,7 @@ namespace UnityEngine
         internal static double Now => frames * (double)FrameStep;
         internal static long FrameCount => frames;
 
-        public static bool Busy => requests.Count > 0 || scheduled.Count > 0 || timed.Count > 0 || sceneLoads.Count > 0;
+        public static bool Busy => requests.Count > 0 || scheduled.Count > 0 || sceneLoads.Count > 0;
 
         public static void RegisterScene(string name, Action build)
         {
@@ -83,8 +82,6 @@ namespace UnityEngine
         }
 
         public static void Schedule(Action a) { scheduled.Add(a); }
-
-        public static void After(float seconds, Action a) { timed.Add(new KeyValuePair<double, Action>(Now + seconds, a)); }
 
         public static bool NoFill(string codeId)
         {
@@ -187,9 +184,7 @@ namespace UnityEngine
 
             var now = scheduled.ToList();
             scheduled.Clear();
-            var due = timed.Where(t => t.Key <= Now + Eps).OrderBy(t => t.Key).ToList();
-            timed.RemoveAll(t => due.Contains(t));
-            foreach (Action a in now.Concat(due.Select(t => t.Value)))
+            foreach (Action a in now)
             {
                 try { a(); }
                 catch (Exception e) { Report(e); }
@@ -220,7 +215,6 @@ namespace UnityEngine
             scenes.Clear();
             sceneLoads.Clear();
             scheduled.Clear();
-            timed.Clear();
             toDestroy.Clear();
             roots.Clear();
             coroutines.Clear();

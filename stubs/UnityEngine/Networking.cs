@@ -35,11 +35,9 @@ namespace UnityEngine.Networking
         public int timeout { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isHttpError { get; private set; }
         public bool isNetworkError { get; private set; }
-        public bool isDone => operation != null && operation.isDone;
 
         public static UnityWebRequest Get(string uri)
         {
@@ -63,7 +61,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            operation = new UnityWebRequestAsyncOperation(this);
+            operation = new UnityWebRequestAsyncOperation();
             HttpRequestMessage message;
             try { message = BuildMessage(); }
             catch (UriFormatException) { message = null; }
@@ -131,7 +129,6 @@ namespace UnityEngine.Networking
         internal void Complete()
         {
             Result r = task.Result;
-            responseCode = r.code;
             if (r.error != null)
             {
                 isNetworkError = true;
@@ -162,12 +159,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request)
-        {
-            webRequest = request;
-        }
-
-        public UnityWebRequest webRequest { get; }
     }
 
     public abstract class UploadHandler

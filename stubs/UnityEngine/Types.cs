@@ -22,7 +22,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
 
         public override string ToString()
@@ -65,13 +64,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-
-        public void Play()
-        {
-            EngineHost.Print("[Audio] " + name + " Play " + (clip == null ? "Null" : clip.name));
-        }
-
         public void PlayOneShot(AudioClip clip)
         {
             EngineHost.Print("[Audio] " + name + " PlayOneShot " + (clip == null ? "Null" : clip.name));
@@ -86,11 +78,6 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             EngineHost.RequestLoad(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            EngineHost.RequestLoad(index);
         }
     }
 
