@@ -169,7 +169,7 @@ namespace Example
             if (found.Count == 0)
             {
                 // A button can call a script on an inactive object (a closed dialog's open method).
-                found = AllOfType(typeName);
+                found = EngineHost.FindActive(typeName, true);
             }
             if (n < 1 || n > found.Count)
             {
@@ -196,21 +196,6 @@ namespace Example
                 values = new[] {p == typeof(string) ? arg : Convert.ChangeType(arg, p, CultureInfo.InvariantCulture)};
             }
             method.Invoke(target, values);
-        }
-
-        /// <summary>Components of that type on every scene object, active or not, in scene order.</summary>
-        static List<Component> AllOfType(string typeName)
-        {
-            Type type = AppDomain.CurrentDomain.GetAssemblies()
-                .SelectMany(a =>
-                {
-                    try { return a.GetTypes(); }
-                    catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
-                })
-                .FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
-            if (type == null) return new List<Component>();
-            MethodInfo get = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(type);
-            return EngineHost.Objects.Select(go => get.Invoke(go, null) as Component).Where(c => c != null).ToList();
         }
 
         /// <summary>The scene: active objects, their scripts, Texts, Images' sprite and fill, RawImage textures and moved positions.</summary>

@@ -112,8 +112,10 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) Collect(child.gameObject, list);
         }
 
-        public static List<Component> FindActive(string typeName)
+        /// <summary>Components of that type's simple name in scene order: active and enabled ones, or all with includeInactive.</summary>
+        public static List<Component> FindActive(string typeName, bool includeInactive = false)
         {
+            if (includeInactive) return Objects.SelectMany(go => go.components).Where(c => c.GetType().Name == typeName).ToList();
             return Objects.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components)
                 .Where(c => c.GetType().Name == typeName && (!(c is Behaviour b) || b.enabled))
