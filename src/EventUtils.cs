@@ -89,7 +89,7 @@ public class EventUtils
     {
         if (entity == null) return;
         if (entity.actionName == null)
-            entity.actionName = entity.slotName + "PullSuc";
+            entity.actionName = entity.slotName + "ShowSuc";
         var reportBean = new Dictionary<String, String>();
         reportBean.Add("event", Event);
         reportBean.Add("action", "show");

@@ -25,7 +25,7 @@ public class HttpTool : MonoBehaviour
 
     private String PRODUCT_BASE_GAEM_URL = "https://feedapi.gameserver.example/";
     private String PRODUCT_BASE_AD_URL   = "https://bs.gameserver.example/";
-    private String PRODUCT_BASE_EVENT_URL   = "http://report.gameserver.example/";
+    private String PRODUCT_BASE_EVENT_URL   = "https://report.gameserver.example/";
 
     private String BaseGameUrl    = null;
     private String BaseAdUrl      = null;
@@ -94,7 +94,9 @@ public class HttpTool : MonoBehaviour
     
     public void _PostEvent( String reportJson)
     {
-        String reportData =new AndroidJavaClass("com.unity.adcommon.unity.AESUtils").CallStatic<String>("encrypt", reportJson);
+        String reportData;
+        using (AndroidJavaClass aesUtils = new AndroidJavaClass("com.unity.adcommon.unity.AESUtils"))
+            reportData = aesUtils.CallStatic<String>("encrypt", reportJson);
         StartCoroutine(PostRequestReport(reportData));
     }
     
@@ -371,7 +373,7 @@ public class HttpTool : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(item.Key) && !String.IsNullOrEmpty(Convert.ToString(item.Value)))
             {
-                str += item.Key + "=" + item.Value + "&";
+                str += item.Key + "=" + Uri.EscapeDataString(Convert.ToString(item.Value)) + "&";
             }
         }
 

@@ -67,7 +67,7 @@ public class HttpToolTests : GameTest
     {
         Answer(Path, "{\"landId\":7,\"status\":3}");
         long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        Send(kind, Path, new Dictionary<string, object> {{"q", "x"}});
+        Send(kind, Path, new Dictionary<string, object> {{"q", "x & y=z"}});
 
         Assert.Equal("ok 7 3", outcome);
         string line = Assert.Single(Requests(Path));
@@ -75,7 +75,7 @@ public class HttpToolTests : GameTest
         Dictionary<string, string> q = Query(line);
         var expected = new Dictionary<string, string>
         {
-            {"q", "x"}, {"appLs", "YOUR_APP_LS_ID"}, {"platform", "android"}, {"dip", "2.0"}, {"h", "1920"}, {"w", "1080"},
+            {"q", "x & y=z"}, {"appLs", "YOUR_APP_LS_ID"}, {"platform", "android"}, {"dip", "2.0"}, {"h", "1920"}, {"w", "1080"},
             {"pkg", "com.Company.ProductName"}, {"device", Environment.MachineName}, {"vc", "1"}, {"vn", "1.0"}, {"source", "standin"},
         };
         foreach (var e in expected) Assert.Equal(e.Value, q[e.Key]);

@@ -14,7 +14,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic;
         internal readonly Type type;
@@ -34,6 +34,9 @@ namespace UnityEngine
             this.type = type;
             this.instance = instance;
         }
+
+        /// <summary>Releases the Java reference; the C# side holds none.</summary>
+        public void Dispose() { }
 
         /// <summary>A C# object as the Java side hands it out (for the Java-side stand-ins); null stays null.</summary>
         internal static AndroidJavaObject Wrap(object instance)
