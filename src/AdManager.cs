@@ -112,8 +112,9 @@ public class AdManager
     }
 
     /// <summary>
-    /// One field per ad kind holds the current fallback chain. Each retry passes the field back in,
-    /// so a chain keeps going until one network succeeds or the list runs out.
+    /// One field per ad kind holds the latest fallback chain. Each retry passes its own chain's
+    /// callback back in, so a chain keeps going until one network succeeds or the list runs out,
+    /// even while a load for another slot has started a chain of its own.
     /// </summary>
     Action<bool> SplashAdCallBack;
     Action<bool> BannerAdCallBack;
@@ -181,7 +182,8 @@ public class AdManager
         totalEntityList.RemoveAt(0);
         // The lambda captures entity and the shrinking list. Each failure moves entity to the next
         // candidate, so the success log always names the network that actually worked.
-        SplashAdCallBack = (bool bl) =>
+        Action<bool> callBack = null;
+        SplashAdCallBack = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -197,7 +199,7 @@ public class AdManager
                     entity = totalEntityList[0];
                     entity.actionName = "开屏";
                     totalEntityList.RemoveAt(0);
-                    mLoadSplashPlatform(entity, listener, SplashAdCallBack);
+                    mLoadSplashPlatform(entity, listener, callBack);
                 }
             }
         };
@@ -277,7 +279,8 @@ public class AdManager
         totalEntityList.RemoveAt(0);
         // On success, the entity that loaded is stored under the slot name. That stored entity is
         // what ShowCacheBannerAd later finds.
-        BannerAdCallBack = (bool bl) =>
+        Action<bool> callBack = null;
+        BannerAdCallBack = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -291,7 +294,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadCacheBannerAdPlatform(entity, BannerAdCallBack);
+                    mLoadCacheBannerAdPlatform(entity, callBack);
                 }
             }
         };
@@ -418,7 +421,8 @@ public class AdManager
         totalEntityList.RemoveAt(0);
         // The successful entity is cached under the slot name and replaces whatever was stored
         // there before.
-        FeedAdCallBack = (bool bl) =>
+        Action<bool> callBack = null;
+        FeedAdCallBack = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -432,7 +436,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadCacheFeedAdPlatform(entity, FeedAdCallBack);
+                    mLoadCacheFeedAdPlatform(entity, callBack);
                 }
             }
         };
@@ -564,7 +568,8 @@ public class AdManager
         List<AdEntity> totalEntityList = adList;
         AdEntity entity = totalEntityList[0];
         totalEntityList.RemoveAt(0);
-        InterstitialAdCallBack = (bool bl) =>
+        Action<bool> callBack = null;
+        InterstitialAdCallBack = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -578,7 +583,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadInterstitialAdPlatform(entity, InterstitialAdCallBack);
+                    mLoadInterstitialAdPlatform(entity, callBack);
                 }
             }
         };
@@ -734,7 +739,9 @@ public class AdManager
         AdEntity entity = totalEntityList[0];
         totalEntityList.RemoveAt(0);
 
-        FSVideoAdCallBackA = (bool bl) =>
+        Action<bool> callBack = null;
+
+        FSVideoAdCallBackA = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -750,7 +757,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadFSVideoAdPlatform(entity, FSVideoAdCallBackA);
+                    mLoadFSVideoAdPlatform(entity, callBack);
                 }
             }
         };
@@ -772,7 +779,8 @@ public class AdManager
         List<AdEntity> totalEntityList = adList;
         AdEntity entity = totalEntityList[0];
         totalEntityList.RemoveAt(0);
-        FSVideoAdCallBackB = (bool bl) =>
+        Action<bool> callBack = null;
+        FSVideoAdCallBackB = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -786,7 +794,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadFSVideoAdPlatform(entity, FSVideoAdCallBackB);
+                    mLoadFSVideoAdPlatform(entity, callBack);
                 }
             }
         };
@@ -976,7 +984,8 @@ public class AdManager
 
         // If every A candidate fails, the A slot stays empty. The next LoadCacheRewardVideoAd call
         // then retries it in server order.
-        rewardVideoAdCallBackA = (bool bl) =>
+        Action<bool> callBack = null;
+        rewardVideoAdCallBackA = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -990,7 +999,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadRewardVideoAdPlatform(entity, rewardVideoAdCallBackA);
+                    mLoadRewardVideoAdPlatform(entity, callBack);
                 }
             }
         };
@@ -1010,7 +1019,8 @@ public class AdManager
         AdEntity entity = totalEntityList[0];
         totalEntityList.RemoveAt(0);
         // B has its own callback field, so a B retry never takes over the A chain.
-        rewardVideoAdCallBackB = (bool bl) =>
+        Action<bool> callBack = null;
+        rewardVideoAdCallBackB = callBack = (bool bl) =>
         {
             if (bl)
             {
@@ -1024,7 +1034,7 @@ public class AdManager
                 {
                     entity = totalEntityList[0];
                     totalEntityList.RemoveAt(0);
-                    mLoadRewardVideoAdPlatform(entity, rewardVideoAdCallBackB);
+                    mLoadRewardVideoAdPlatform(entity, callBack);
                 }
             }
         };

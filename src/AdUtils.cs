@@ -131,7 +131,7 @@ public class AdUtils
         HttpTool.Instance._Get<VideoStatusBean>("app/v1/game/reward_video/status", parm, (bean) =>
         {
             // When status is not 1, msg is toasted and the callback is never invoked, not even
-            // with false. A failed request also leaves it uncalled.
+            // with false. A failed request calls it with false.
             if (bean.status == 1)
             {
                 // The slot also becomes the listener's actionName. That drives the analytics names
@@ -145,6 +145,7 @@ public class AdUtils
         }, (code, errMsg) =>
         {
             UnityEngine.Debug.unityLogger.Log("看视频CD 请求失败" + code + errMsg);
+            callback(false);
         });
     }
 }

@@ -85,12 +85,12 @@ public class CSJBannerUtil
 
         public void OnExpressAdLoad(List<ExpressAd> ads)
         {
-            EventUtils.onEventPullSuccess(entity);
             if (ads.Count == 0)
             {
                 callback(false);
                 return;
             }
+            EventUtils.onEventPullSuccess(entity);
             // Queued only on a successful load; a failed load leaves the queue unchanged.
             bannerCacheList.Enqueue(ads[0]);
             callback(true);

@@ -93,15 +93,14 @@ public class CSJFeedUtil
         /// </summary>
         public void OnExpressAdLoad(List<ExpressAd> ads)
         {
-            // Pull success is reported before the list is checked, so an empty result counts both
-            // as a success and as callback false.
-            EventUtils.onEventPullSuccess(entity);
+            // An empty result is no pull success, only callback false.
             if (ads.Count == 0)
             {
                 callback(false);
                 Debug.unityLogger.Log("AdManager", "CSJ Feed no ad");
                 return;
             }
+            EventUtils.onEventPullSuccess(entity);
 
             // Any extra ads after the first are dropped; with an ad count of 1 there should be none.
             ExpressAd ad = ads[0];

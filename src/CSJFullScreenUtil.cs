@@ -45,7 +45,7 @@ public class CSJFullScreenUtil
         }
         else
         {
-            // No callback runs here when nothing is cached, so the caller hears nothing back.
+            callback(false);
             Debug.Log("CSJ 全屏视频 缓存不存在");
         }
     }
@@ -118,10 +118,9 @@ public class CSJFullScreenUtil
         public void OnFullScreenVideoAdLoad(FullScreenVideoAd ad)
         {
             EventUtils.onEventPullSuccess(entity);
-            // The callback runs before the ad is stored; code reacting at once to true may not
-            // find it yet.
-            callback(true);
+            // Stored before the callback so a caller that plays at once on true finds the ad.
             example.SetFSVideoAd(entity.codeGroup + entity.codeId, ad);
+            callback(true);
         }
 
         /* Video cache is successful */

@@ -66,12 +66,12 @@ public class CSJInterstitialUtil
         /* Pull more event */
         public void OnExpressAdLoad(List<ExpressAd> ads)
         {
-            EventUtils.onEventPullSuccess(entity);
             if (ads.Count == 0)
             {
                 callback(false);
                 return;
             }
+            EventUtils.onEventPullSuccess(entity);
             // Queued before the callback so a show on true finds it.
             interstitialAdCacheList.Enqueue(ads[0]);
             callback(true);

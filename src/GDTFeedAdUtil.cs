@@ -105,15 +105,14 @@ public class GDTFeedAdUtil
         /// </summary>
         public void OnAdLoaded(List<NativeExpressAdView> adList)
         {
-            // Pull success is reported before the list is checked, so an empty result counts both
-            // as a success and as callback false.
-            EventUtils.onEventPullSuccess(entity);
+            // An empty result is no pull success, only callback false.
             if (adList.Count == 0)
             {
                 callback(false);
                 Debug.unityLogger.Log(Constants.tagForLog, "no ad");
                 return;
             }
+            EventUtils.onEventPullSuccess(entity);
 
             // Any extra ads after the first are dropped; with LoadAd(1) there should be none.
             NativeExpressAdView ad = adList[0];

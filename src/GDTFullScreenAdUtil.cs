@@ -48,7 +48,7 @@ public class GDTFullScreenAdUtil
         }
         else
         {
-            // No callback runs here when nothing is cached, so the caller hears nothing back.
+            callback(false);
             Debug.Log("GDT 全屏视频 缓存不存在");
         }
     }
@@ -130,10 +130,9 @@ public class GDTFullScreenAdUtil
             // ad is null on the play path, so a load event there is not cached again.
             if (ad != null)
             {
-                // The callback runs before the ad is stored; code reacting at once to true may not
-                // find it yet.
-                callback(true);
+                // Stored before the callback so a caller that plays at once on true finds the ad.
                 example.SetFSVideoAd(entity.codeGroup + entity.codeId, ad);
+                callback(true);
             }
         }
 

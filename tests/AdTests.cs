@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 /// <summary>
@@ -348,6 +350,60 @@ public class AdTests : GameTest
         Press("Play" + button);
         Assert.Equal(error, Result);
         Assert.Equal(3, AdRequests(slot));
+    }
+
+    /// <summary>
+    /// Jobs 12-16: two slots loaded together, their answers in before the same frame; the first
+    /// slot's first candidate fails, and its backup is cached under it while the second slot keeps its own.
+    /// </summary>
+    [Theory]
+    [InlineData("banner", null)]
+    [InlineData("feed", null)]
+    [InlineData("interstitial", null)]
+    [InlineData("fullvideo", "A")]
+    [InlineData("video", "A")]
+    public void OverlappingLoadsOfTwoSlotsKeepTheirOwnChains(string kind, string group)
+    {
+        Slot("s1", Ad(GDT, "x1", more: Backups(Ad(CSJ, "x2"))));
+        Slot("s2", Ad(GDT, "y1"));
+        NoFill("x1");
+        Demo();
+        AdManager ads = AdManager.Instance;
+        Action<string> load = kind switch
+        {
+            "banner" => ads.LoadCacheBannerAd, "feed" => ads.LoadCacheFeedAd, "interstitial" => ads.LoadCacheInterstitialAd,
+            "fullvideo" => ads.LoadCacheFSVideoAd, _ => ads.LoadCacheRewardVideoAd,
+        };
+        load("s1");
+        load("s2");
+        // Both answers in before the next frame, so the two chains run side by side.
+        SpinWait.SpinUntil(() => Requests("v4/ads").Count == 2, 10000);
+        Thread.Sleep(1000);
+        Wait();
+
+        Assert.Equal("x2", ZXADConfig.Instance.GetAdCache("s1", group)?.codeId);
+        Assert.Equal("y1", ZXADConfig.Instance.GetAdCache("s2", group)?.codeId);
+    }
+
+    /// <summary>Job 15 on each network: a full-screen video plays when asked for on its load's success; with none cached the play calls back false.</summary>
+    [Theory]
+    [InlineData(GDT)]
+    [InlineData(CSJ)]
+    public void FullScreenVideoPlaysRightAfterItsLoadAndNoneCachedCallsBackFalse(string platform)
+    {
+        Demo();
+        var entity = new AdEntity {adPlatform = platform, codeId = "f1", codeGroup = "A", slotName = "fullvideo"};
+        var listener = new Events();
+        var played = new List<bool>();
+        Action<AdEntity, Action<bool>> load = platform == GDT ? GDTFullScreenAdUtil.Instance.LoadCacheFullScreeVideoAd : CSJFullScreenUtil.Instance.LoadCacheFullScreeVideoAd;
+        Action<AdEntity, ZXADFullScreenVideoListener, Action<bool>> play =
+            platform == GDT ? GDTFullScreenAdUtil.Instance.PlayCacheFullScreeVideoAd : CSJFullScreenUtil.Instance.PlayCacheFullScreeVideoAd;
+        load(entity, loaded => play(entity, listener, played.Add));
+        Wait();
+        Assert.Equal("show,success,close", listener.ToString());
+
+        play(entity, listener, played.Add);
+        Assert.Equal(new[] {false}, played);
     }
 
     [Fact]
