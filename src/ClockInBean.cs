@@ -5,7 +5,7 @@ using UnityEngine;
 /// @Des    :打卡任务数据接收类
 /// </summary>
 [Serializable]
-public class ClockInBean : MonoBehaviour
+public class ClockInBean
 {
     /// <summary>
     /// 拿奖励任务列表

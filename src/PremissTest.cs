@@ -28,20 +28,23 @@ public class PremissTest : MonoBehaviour
         SceneManager.LoadSceneAsync(1);
     }
 
-    public object GetPermission()
+    public IEnumerator GetPermission()
     {
-        strs.ToList().ForEach((s =>
+        foreach (string s in strs)
         {
             if (!Permission.HasUserAuthorizedPermission(s))
             {
                 Debug.unityLogger.Log(" 没有权限" + s);
                 Permission.RequestUserPermission(s);
+                // The dialog takes the focus until the user answers; the next request and the
+                // scene load wait for that.
+                yield return null;
+                while (!Application.isFocused) yield return null;
             }
             else
             {
                 Debug.unityLogger.Log("有权限" + s);
             }
-        }));
-        return null;
+        }
     }
 }

@@ -13,4 +13,18 @@ public class StartTests : GameTest
         Assert.Contains("android.permission.WRITE_EXTERNAL_STORAGE", EngineHost.GrantedPermissions);
         Assert.Single(EngineHost.FindActive("HomeInfoControl"));
     }
+
+    [Fact]
+    public void StartWaitsForThePermissionDialogToGiveTheFocusBackBeforeLoadingGame()
+    {
+        EngineHost.Pause(true);
+        Load("Start", 0.5f);
+        Assert.Empty(EngineHost.FindActive("HomeInfoControl"));
+        Assert.False(Printed("RequestUserPermission android.permission.WRITE_EXTERNAL_STORAGE"));
+
+        EngineHost.Pause(false);
+        Wait(0.5f);
+        Assert.Contains("android.permission.READ_EXTERNAL_STORAGE", EngineHost.GrantedPermissions);
+        Assert.Single(EngineHost.FindActive("HomeInfoControl"));
+    }
 }

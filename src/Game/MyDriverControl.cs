@@ -106,6 +106,8 @@ namespace Game
                             // Image clamps fillAmount to 0..1.
                             driverTimeProgress.fillAmount = ((float)drivertime/(float)driverTimeTotal);
                             driverTimeTv.text = "司机剩余时间： "+UnityUtil.getCountdown(drivertime);
+                            // The last countdown may still wait out its final second at zero.
+                            if (DriverTimeControl != null) StopCoroutine(DriverTimeControl);
                             DriverTimeControl = StartCoroutine(DriverTimer());
                         }
                         homeInfo.SetDriverTimer(drivertime);

@@ -84,9 +84,8 @@ namespace Game
             {
                 Progress.fillAmount = ((float)mGarage.totalLevelCurrent / (float) mGarage.totalLevelMax);
                 ProgressTv.text = mGarage.totalLevelCurrent + "/" + mGarage.totalLevelMax;
-                if (ListParent.transform.childCount > 0)
+                if (ListParent.transform.childCount > 0 && mGarage.carList != null)
                 {
-                    // This branch does not check carList for null, unlike the build branch below.
                     foreach (CarInfo carInfo in mGarage.carList)
                     {
                         EventCenter.Broadcast(MyEventType.UPDATE_GARAGE_ITEM,carInfo);

@@ -50,6 +50,7 @@ namespace Game
             {
                 headImg.texture = DownloadHandlerTexture.GetContent(www);
             }
+            www.Dispose();
         }
         /// <summary>
         /// 领取成功

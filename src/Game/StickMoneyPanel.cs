@@ -157,6 +157,8 @@ namespace Game
                 // least once.
                 StickTimeProgress.fillAmount = ((float)time/(float)TimeTotal);
                 StickTimeTv.text =  "防护罩剩余时间："+UnityUtil.getCountdown(time);
+                // The last countdown may still wait out its final second at zero.
+                if (StickTimeControl != null) StopCoroutine(StickTimeControl);
                 StickTimeControl = StartCoroutine(StickTimer());
             }else{
                 time = time + mStickInfo.addSecond;

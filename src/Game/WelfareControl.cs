@@ -59,7 +59,7 @@ namespace Game
         public void OnClickOpenWelfarePanel()
         {
             AudioUtils.ins.PlayBtnAudio();
-            OnUpdateWelfareTask();
+            mPresenter.GetWelfareTaskList();
             EventCenter.Broadcast(MyEventType.OPEN_PANEL);
             transform.DOLocalMoveY(mDefaultPosY+BgImg.preferredHeight, 0.5f).SetEase(Ease.OutQuart);
         }

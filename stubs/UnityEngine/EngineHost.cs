@@ -139,8 +139,11 @@ namespace UnityEngine
             return first;
         }
 
+        internal static bool paused;
+
         public static void Pause(bool paused)
         {
+            EngineHost.paused = paused;
             foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationPause", paused);
             foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationFocus", !paused);
         }
@@ -225,6 +228,7 @@ namespace UnityEngine
             PlayerPrefs.values.Clear();
             Debug.unityLogger.logEnabled = true;
             building = false;
+            paused = false;
             guiPress = null;
             frames = 0;
         }

@@ -15,7 +15,8 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        // As in Unity, a destroyed object compares equal to null.
+        // As in Unity, a destroyed object, or a component made with new rather than AddComponent,
+        // compares equal to null.
         public static bool operator ==(Object x, Object y)
         {
             return ReferenceEquals(x, y) || (IsNull(x) && IsNull(y));
@@ -25,7 +26,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        static bool IsNull(Object o)
+        {
+            return ReferenceEquals(o, null) || o.destroyed || (o is Component c && ReferenceEquals(c.gameObject, null));
+        }
 
         public virtual string name { get; set; }
 

@@ -75,6 +75,9 @@ namespace UnityEngine
         /// <summary>The engine's default bundle identifier (the project sets none here).</summary>
         public static string identifier => "com.Company.ProductName";
 
+        /// <summary>False while the host has the application paused.</summary>
+        public static bool isFocused => !EngineHost.paused;
+
         public static void LoadLevel(string name)
         {
             EngineHost.RequestLoad(name);
