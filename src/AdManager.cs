@@ -740,7 +740,6 @@ public class AdManager
         totalEntityList.RemoveAt(0);
 
         Action<bool> callBack = null;
-
         FSVideoAdCallBackA = callBack = (bool bl) =>
         {
             if (bl)
